@@ -5,13 +5,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 
 using Telmetec.xControls;
-using Telmetec.Excel;
-using Telmetec.xAuto;
 using Telmetec.OLEDB;
-using Telmetec.Outils;
 
 namespace VocaBoek
 {

@@ -89,8 +89,8 @@ namespace Telmetec.App
             _sExe = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileName;
 
             _sPathApp = Application.StartupPath;
-            _sPathApp = _sPathApp.ToLower().Replace(@"\bin\debug", "");
-            _sPathApp = _sPathApp.ToLower().Replace(@"\bin\release", "");
+            _sPathApp = System.Text.RegularExpressions.Regex.Replace(_sPathApp, @"\\bin\\debug", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            _sPathApp = System.Text.RegularExpressions.Regex.Replace(_sPathApp, @"\\bin\\release", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             if (_sPathApp.EndsWith(@"\"))
             {
                 _sPathApp = _sPathApp.Substring(0, _sPathApp.Length - "\\".Length);

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 using Telmetec.App;
 using Telmetec.Ini;
-using Telmetec.Files;
-using Telmetec.Errors;
-using Telmetec.CryptDecrypt;
 
 using Telmetec.OLEDB;
 

@@ -1,8 +1,5 @@
 using System;
-using Telmetec.Files;
 
-using Telmetec.Errors;
-using Telmetec.CryptDecrypt;
 
 using Globals;
 using VocaBoek;

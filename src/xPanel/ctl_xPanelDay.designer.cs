@@ -188,7 +188,7 @@ namespace Telmetec.xControls {
             base.OnPaint(e);
 
             Rectangle r = this.ClientRectangle;
-            if (_ShapeType != ShapeType.None) {
+            if (_ShapeType != ENUM_TypeShape.None) {
                 r.Width -= 1;
                 r.Height -= 1;
                 Paint_AM_PM(e, r);

@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 namespace Telmetec.xControls
 {
     [ToolboxBitmap(typeof(System.Windows.Forms.Button))]
-    public class xSplitButton : xCustomButtonFocus
+    public class xSplitButton : Telmetec.SplitButton.ctl_CustomButtonFocus
     {
         #region PUBLIC PROPERTIES
 
@@ -86,7 +86,7 @@ namespace Telmetec.xControls
             }
         }
 
-        xCustomButtonFocus _customButtonArrow = null;
+        Telmetec.SplitButton.ctl_CustomButtonFocus _customButtonArrow = null;
 
         bool _bFocusOnButton = false;
 
@@ -475,7 +475,7 @@ namespace Telmetec.xControls
             this.InitDropDownImages();
 
             // init the second button zone
-            this._customButtonArrow = new xCustomButtonFocus();
+            this._customButtonArrow = new Telmetec.SplitButton.ctl_CustomButtonFocus();
             this._customButtonArrow._DisplayFocusCues = false;
             this._customButtonArrow.Top = 0;
             this._customButtonArrow.Height = this.Height;

@@ -1,0 +1,7 @@
+CREATE TABLE T_Vocab (
+    SystemKey   TEXT PRIMARY KEY,
+    FR          TEXT COLLATE NOCASE,
+    NL          TEXT COLLATE NOCASE,
+    ChallengeID TEXT,
+    Checked     TEXT
+);

@@ -113,25 +113,21 @@ public static class Dialogs
     public static List<string> Run(Action this_Action, params Action<Form>[] this_Answers)
     {
         var lAnswers = new Queue<Action<Form>>(this_Answers);
-        var lSeen = new HashSet<Form>();
+        Form myLast = null;
         var lTexts = new List<string>();
         var myTimer = new System.Windows.Forms.Timer { Interval = 50 };
         myTimer.Tick += (s, e) =>
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-            {
-                // a dialog without buttons (frm_Marques) closes by itself
-                if (!f.Modal || !f.Visible || lSeen.Contains(f) || !AllControls(f).OfType<Button>().Any())
-                    continue;
-                lSeen.Add(f);
-                var fText = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                lTexts.Add(fText != null ? (string)fText.GetValue(f) : f.Text);
-                if (lAnswers.Count > 0)
-                    lAnswers.Dequeue()(f);
-                else
-                    AllControls(f).OfType<Button>().Last().PerformClick();
-                break;
-            }
+            // the topmost dialog; one without buttons (frm_Marques) closes by itself
+            Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+            if (f == null || f == myLast || !AllControls(f).OfType<Button>().Any())
+                return;
+            myLast = f;
+            var fText = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            lTexts.Add(fText != null ? (string)fText.GetValue(f) : f.Text);
+            // answered from the message queue, so that a dialog it opens is answered too
+            Action<Form> myAnswer = lAnswers.Count > 0 ? lAnswers.Dequeue() : g => AllControls(g).OfType<Button>().Last().PerformClick();
+            f.BeginInvoke((Action)(() => myAnswer(f)));
         };
         myTimer.Start();
         try { this_Action(); ProgramFixture.Pump(); }

@@ -449,6 +449,9 @@ namespace Telmetec.App
         {
             try
             {
+                // Mono names the other copies after its runtime (mono-sgen): their command line holds the exe
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    return Array.Exists(Process.GetProcessesByName("mono-sgen"), p => File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(System.IO.Path.GetFileName(_sExe)));
                 return Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1;
             }
             catch (Exception)

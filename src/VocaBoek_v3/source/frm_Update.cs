@@ -155,6 +155,8 @@ namespace VocaBoek
             Globals.My.App.RunCommand(sTarget, xargs, "", ProcessWindowStyle.Normal, true, true);
 
             Application.Exit();
+            // Under Mono the modal loop of this form takes the quit message: the main loop never ends
+            Environment.Exit(0);
         }
 
         // =============================================================================================

@@ -805,7 +805,7 @@ namespace Telmetec.SplitButtonColorPicker
                 case ENUM_ColorPicker.browse:
                     cls_Color ColorBrowser = new cls_Color();
 
-                    Color currColor = _CurrentSelectedItem.Color;
+                    Color currColor = _SelectedColor;
                     if (!ColorBrowser.ShowDialog(ref currColor, _bBrowseFullOpen))
                         return;
 
@@ -831,6 +831,7 @@ namespace Telmetec.SplitButtonColorPicker
         {
             if (this_Colors != null)
                 this._lstMenuColors = this_Colors;
+            BuildMenuColors();
         }
 
         /// <summary>

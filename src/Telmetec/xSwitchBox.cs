@@ -50,7 +50,9 @@ public class xSwitchBox : CheckBox
         set
         {
             _my_BackColorON = value;
+            InitArrowImages();
             SetBackgroundColor();
+            this.Invalidate();
         }
     }
     [Category("xSwitchBox")]
@@ -64,7 +66,9 @@ public class xSwitchBox : CheckBox
         set
         {
             _my_BackColorOFF = value;
+            InitArrowImages();
             SetBackgroundColor();
+            this.Invalidate();
         }
     }
 

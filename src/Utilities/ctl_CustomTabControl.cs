@@ -56,7 +56,8 @@ namespace Telmetec.CustomControls
                 {
                     myBackBrush.Color = CustomSelectedTab.BackColor;
                 }
-                myForeBrush.Color = CustomSelectedTab.ForeColor;
+                if (!CustomSelectedTab.ForeColor.IsEmpty)
+                    myForeBrush.Color = CustomSelectedTab.ForeColor;
 
                 FontStyle myFontStyle = FontStyle.Regular;
                 if (CustomSelectedTab.StyleBold)
@@ -130,23 +131,24 @@ namespace Telmetec.CustomControls
             public Color ForeColor
             {
                 get { return _myForeColor; }
-                set { _myForeColor = value; }
+                set { _myForeColor = value; _this_CP.Invalidate(); }
             }
             public Color BackColor
             {
                 get { return _myBackColor; }
-                set { _myBackColor = value; }
+                set { _myBackColor = value; _this_CP.Invalidate(); }
             }
             public Boolean StyleBold
             {
                 get { return _myFontBold; }
-                set { _myFontBold = value; }
+                set { _myFontBold = value; _this_CP.Invalidate(); }
             }
 
             public void Clear()
             {
                 _myForeColor = new Color();
                 _myBackColor = new Color();
+                _this_CP.Invalidate();
 
             }
         }

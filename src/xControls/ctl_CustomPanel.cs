@@ -139,7 +139,7 @@ namespace Telmetec.xControls
             {
                 if (!this.CustomBorder.Pen.Color.IsEmpty)
                 {
-                    e.Graphics.DrawRectangle(CustomBorder.Pen, this.ClientRectangle);
+                    e.Graphics.DrawRectangle(CustomBorder.Pen, 0, 0, this.ClientSize.Width - 1, this.ClientSize.Height - 1);
                 }
             }
         }
@@ -196,6 +196,7 @@ namespace Telmetec.xControls
                 set
                 {
                     this._myPen = value;
+                    this._this_CP.Invalidate();
                 }
             }
 
@@ -342,9 +343,9 @@ namespace Telmetec.xControls
 
             public void Clear()
             {
+                this._mySolidBrush = null;
                 this.ForeColor = default(System.Drawing.Color);
                 this.BackColor = default(System.Drawing.Color);
-                this._mySolidBrush = null;
                 this._myFont = this._this_CP.Font;
                 this.Text = null;
                 this.FullSize = true;

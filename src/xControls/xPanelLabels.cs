@@ -1100,6 +1100,11 @@ namespace Telmetec.xControls
                     ypos = 0;
                     xpos = 0;
 
+                    if (l._Font == null)
+                    {
+                        l._Font = this.Font; 
+                    }
+
                     Size_Text = _GetTextSize(l._Text, l._Font);
 
                     m_sf = new StringFormat();
@@ -1234,11 +1239,6 @@ namespace Telmetec.xControls
                             e.Graphics.FillRectangle(new SolidBrush(l._BackColor),
                                 xpos,ypos,Size_Text.Width, Size_Text.Height);
                         }
-                        if (l._Font == null)
-                        {
-                            l._Font = this.Font; 
-                        }
-
                         e.Graphics.DrawString(l._Text, l._Font, NewBrush, Right, Top, m_sf);
                     }
                     finally

@@ -217,25 +217,26 @@ namespace Telmetec.xControls
             public Color ForeColor
             {
                 get { return _myForeColor; }
-                set { _myForeColor = value; }
+                set { _myForeColor = value; _this_CP.Invalidate(); }
             }
 
             public Color BackColor
             {
                 get { return _myBackColor; }
-                set { _myBackColor = value; }
+                set { _myBackColor = value; _this_CP.Invalidate(); }
             }
 
             public bool StyleBold
             {
                 get { return _myFontBold; }
-                set { _myFontBold = value; }
+                set { _myFontBold = value; _this_CP.Invalidate(); }
             }
 
             public void Clear()
             {
                 _myForeColor = new Color();
                 _myBackColor = new Color();
+                _this_CP.Invalidate();
             }
         }
         #endregion

@@ -31,7 +31,6 @@ namespace Telmetec.xControls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            base.OnPaint(e);
             
             // first we only use "e.Graphics"
             System.Drawing.Rectangle rect = new System.Drawing.Rectangle();
@@ -52,6 +51,9 @@ namespace Telmetec.xControls
             var oBackColorImage = this.CustomImage.BackColor;
             if (!oBackColorImage.IsEmpty)
                 e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.CustomImage.BackColor), this.ClientRectangle);
+
+            // the label's own text over the image's back colour
+            base.OnPaint(e);
 
             if (this.CustomImage.Image != null)
             {
@@ -120,7 +122,7 @@ namespace Telmetec.xControls
             if (this.CustomBorder.Pen != null)
             {
                 if (!(this.CustomBorder.Pen.Color.IsEmpty))
-                    e.Graphics.DrawRectangle(this.CustomBorder.Pen, this.ClientRectangle);                
+                    e.Graphics.DrawRectangle(this.CustomBorder.Pen, 0, 0, this.ClientSize.Width - 1, this.ClientSize.Height - 1);
             }
         }
 
@@ -194,6 +196,7 @@ namespace Telmetec.xControls
                 set
                 {
                     _myPen = value;
+                    _this_CP.Invalidate();
                 }
             }
 

@@ -646,6 +646,7 @@ namespace Telmetec.xControls
             if (this_Colors != null)
             {
                 _lstMenuColors = this_Colors;
+                BuildMenuColors();
             }
         }
 

@@ -624,6 +624,7 @@ namespace Telmetec.xControls
             }
             protected override void OnInsert(int index, Object value)
             {
+                ((xPanelLabels)value)._my_Parent = _my_TopParent;
             }
             protected override void OnInsertComplete(int index, Object value)
             {
@@ -654,6 +655,7 @@ namespace Telmetec.xControls
             }
             protected override void OnSet(int index, Object oldValue, Object newValue)
             {
+                ((xPanelLabels)newValue)._my_Parent = _my_TopParent;
             }
             protected override void OnSetComplete(int index, Object oldValue, Object newValue)
             {
@@ -1589,7 +1591,7 @@ namespace Telmetec.xControls
         {
             xPanelLabels _y = null;
             System.Drawing.Point _xp;
-            int _Indexnum = -1;
+            int _Indexnum = int.MinValue;
             xPanel _xq = (sender as xPanel);
             if (_xq != null)
             {

@@ -470,6 +470,7 @@ namespace Telmetec.SplitButton
       if (kevent.KeyCode.Equals(Keys.Down))
       {
         ShowDropdownMenu();
+        return;
       }
       //
       // call the base member.
@@ -580,10 +581,10 @@ namespace Telmetec.SplitButton
     {
       base.OnMouseDown(e);
       _bMouseDown   = true;
-      DoMouseDown();
       MouseInControl();
       if (_bMouseInArrow)
       {
+        DoMouseDown();
         //
         // Manage the dropdown zone
         //
@@ -1067,6 +1068,7 @@ namespace Telmetec.SplitButton
       //Change coordinates from Client to Screen
       Point location = this.Parent.PointToScreen(pt);
 
+      _my_DropDowOpenForm.StartPosition = FormStartPosition.Manual;
       _my_DropDowOpenForm.Left          = location.X;
       _my_DropDowOpenForm.Top           = location.Y + this.Height;
 
@@ -1314,6 +1316,7 @@ namespace Telmetec.SplitButton
     private void buttonDropDown_MouseDown(object sender
                                          , MouseEventArgs e)
     {
+      DoMouseDown();
         //
         // Manage the dropdown zone
         //

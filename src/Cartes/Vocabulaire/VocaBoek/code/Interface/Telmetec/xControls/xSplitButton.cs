@@ -450,6 +450,7 @@ namespace Telmetec.xControls
             if (kevent.KeyCode.Equals(Keys.Down))
             {
                 this.ShowDropdownMenu();
+                return;
             }
 
             base.OnKeyDown(kevent);
@@ -554,12 +555,12 @@ namespace Telmetec.xControls
             base.OnMouseDown(e);
 
             this._bMouseDown = true;
-            this.DoMouseDown();
 
             this.MouseInControl();
 
             if (this._bMouseInArrow)
             {
+                this.DoMouseDown();
                 switch (this._my_DropDowOpenAction)
                 {
                     case ENUM_DropDownOpenAction.Menu:
@@ -1060,6 +1061,7 @@ namespace Telmetec.xControls
             Point pointControl = this.Parent.PointToScreen(pointButton);
 
             // The form position returned is the parent control referential
+            this._my_DropDowOpenForm.StartPosition = FormStartPosition.Manual;
             this._my_DropDowOpenForm.Left = pointControl.X;
             this._my_DropDowOpenForm.Top = pointControl.Y + this.Height;
 
@@ -1353,6 +1355,7 @@ namespace Telmetec.xControls
 
         void buttonDropDown_MouseDown(object sender, MouseEventArgs e)
         {
+            this.DoMouseDown();
             switch (this._my_DropDowOpenAction)
             {
                 case ENUM_DropDownOpenAction.Menu:

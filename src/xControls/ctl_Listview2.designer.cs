@@ -20,13 +20,14 @@ namespace Telmetec.xControls {
         }
 
         public ctl_ListBox() {
+            // set before any row is added: Mono measures a row when it is added
+            DrawMode = DrawMode.OwnerDrawVariable;
+            DrawItem += new DrawItemEventHandler(ctl_ListBox_DrawItem);
+            MeasureItem += new MeasureItemEventHandler(ctl_ListBox_MeasureItem);
         }
         protected override void OnCreateControl() {
             base.OnCreateControl();
 
-            DrawMode = DrawMode.OwnerDrawVariable;
-            DrawItem += new DrawItemEventHandler(ctl_ListBox_DrawItem);
-            MeasureItem += new MeasureItemEventHandler(ctl_ListBox_MeasureItem);
         }
 
         protected override void OnPaint(PaintEventArgs e) {

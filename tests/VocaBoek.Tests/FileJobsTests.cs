@@ -136,7 +136,7 @@ public class FileJobsTests
         }
     }
 
-    static string Export(string this_Langue, string this_Marque, string this_Filtre)
+    string Export(string this_Langue, string this_Marque, string this_Filtre)
     {
         foreach (string f in Directory.GetFiles(XlsFolder, "*.xls")) File.Delete(f);
         Action<Form> Options = f =>
@@ -147,8 +147,7 @@ public class FileJobsTests
             c.OfType<TextBox>().Single().Text = this_Filtre;
             Dialogs.Button("Exporter")(f);
         };
-        var lTexts = Dialogs.Run(() => ((ToolStripItem)typeof(VocaBoek.frm_Main).GetField("mnu_Fichier_Exporter_XLS",
-            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Globals.My.frmMain)).PerformClick(), Options, Dialogs.OK);
+        var lTexts = Dialogs.Run(() => P.Click("mnu_Fichier_Exporter_XLS"), Options, Dialogs.OK);
         Assert.StartsWith("Le fichier a été exporté.", lTexts[1]);
         return Directory.GetFiles(XlsFolder, "*.xls").Single();
     }
@@ -156,8 +155,7 @@ public class FileJobsTests
     List<string> Import(string this_File)
     {
         var myItem = new ToolStripMenuItem(Path.GetFileName(this_File));
-        var lTexts = Dialogs.Run(() => P.Call("mnu_Fichier_Importer_subItem_Click", myItem, EventArgs.Empty), Dialogs.Yes, Dialogs.OK);
-        return lTexts;
+        return Dialogs.Run(() => P.Call("mnu_Fichier_Importer_subItem_Click", myItem, EventArgs.Empty), Dialogs.Yes, Dialogs.OK);
     }
 
     [Fact]

@@ -39,7 +39,6 @@ namespace Telmetec.frmDataManager
             this.lst_Données.Name = "lst_Données";
             this.lst_Données.Size = new Size(420, 184);
             this.lst_Données.TabIndex = 1;
-            this.lst_Données.DoubleClick += new EventHandler(this.btn_OK_Click);
             // 
             // btn_OK
             // 

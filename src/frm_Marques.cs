@@ -111,6 +111,7 @@ namespace VocaBoek
                 {
                     Globals.My.App.MouseNormal();
                     MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    Close();
                     return;
                 }
             }
@@ -120,12 +121,14 @@ namespace VocaBoek
                 {
                     Globals.My.App.MouseNormal();
                     MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    Close();
                     return;
                 }
             }
             if (cls_OLEDB.myVocabs_Challenge is null)
             {
                 MessageBox.Show("Il n'y a aucune donnée pour le challenge.", "Oups !", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                Close();
                 return;
             }
             pbar_Challenge.Maximum = cls_OLEDB.myVocabs_Challenge.Count;

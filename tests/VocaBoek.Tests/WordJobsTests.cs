@@ -224,6 +224,15 @@ public class WordJobsTests
     }
 
     [Fact]
+    public void Challenge_with_no_words_ends_with_the_message()
+    {
+        var lTexts = Dialogs.Run(() => P.Click("mnu_Challenge_Nouveau"), Dialogs.Yes, Dialogs.OK, Dialogs.OK);
+        Assert.Equal("Il n'y a aucune donnée pour le challenge.", lTexts[1]);
+        Assert.True(P.Get<MenuStrip>("menu_Main").Enabled);
+        Assert.False(P.Get<MenuStrip>("command_Challenge").Visible);
+    }
+
+    [Fact]
     public void Closing_is_refused_during_a_challenge_or_an_edit()
     {
         P.AddWord("oui", "ja");

@@ -77,7 +77,7 @@ public sealed class ProgramFixture : IDisposable
     public string NL => Get<TextBox>("txt_NL").Text;
     public string Counter => Get<ToolStripItem>("command_Main_lbl_Info").Text;
 
-    // An empty table, no edit or challenge going on
+    // An empty table, read again as the program reads it, no edit or challenge going on
     public void Reset()
     {
         if (Get<MenuStrip>("command_Challenge").Visible)
@@ -87,6 +87,7 @@ public sealed class ProgramFixture : IDisposable
         Sql(Globals.My.myOleDB.GetFileName, "DELETE FROM T_Vocab");
         if (!Get<ToolStripMenuItem>("mnu_Données_Trier_Langue_FR").Checked)
             Click("mnu_Données_Trier_Langue_FR");
+        Call("Affiche_Données", -1);
     }
 
     // Données > Ajouter, type the pair, Sauver

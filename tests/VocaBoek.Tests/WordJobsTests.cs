@@ -40,6 +40,9 @@ public class WordJobsTests
     [Fact]
     public void Browse_with_the_buttons_and_the_keys()
     {
+        foreach (Keys k in new[] { Keys.End, Keys.PageDown, Keys.Right })
+            P.Call("frm_Main_KeyDown", P.Main, new KeyEventArgs(k));   // an empty book: nothing to go to
+        Assert.Equal("0", P.Counter);
         P.AddWord("a", "1");
         P.AddWord("b", "2");
         P.AddWord("c", "3");
@@ -148,6 +151,8 @@ public class WordJobsTests
     [Fact]
     public void Search_FR_NL_next_and_start_again()
     {
+        var lTexts = Dialogs.Run(() => P.Click("mnu_Recherche_FR"), Type("pain"), Dialogs.Cancel);
+        Assert.StartsWith("Cette recherche n'a rien donné.", lTexts[1]);   // an empty book
         P.AddWord("le pain", "het brood");
         P.AddWord("le vin", "de wijn");
         P.AddWord("la pomme", "de appel");
@@ -157,7 +162,7 @@ public class WordJobsTests
         Assert.Equal("le vin", P.FR);          // the search starts after the current word
         Assert.True(P.Get<ToolStripItem>("command_Main_FindNext").Visible);
 
-        var lTexts = Dialogs.Run(() => P.Click("mnu_Recherche_Suivant"), Dialogs.OK);
+        lTexts = Dialogs.Run(() => P.Click("mnu_Recherche_Suivant"), Dialogs.OK);
         Assert.StartsWith("Cette recherche n'a rien donné.", lTexts.Single());
         Assert.Equal("la pomme", P.FR);        // found again from the start
         Dialogs.Run(() => P.Click("mnu_Recherche_FR"), Type("vin"));

@@ -1398,7 +1398,7 @@ namespace VocaBoek
 			bool visible = this.command_Main.Visible;
 			if (visible)
 			{
-				bool flag = Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1;
+				bool flag = cls_OLEDB.myVocabs != null && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1;
 				if (flag)
 				{
 					Globals.My.iIndex_Données++;
@@ -1409,7 +1409,7 @@ namespace VocaBoek
 
 		private void command_Main_Record_Last_Click(object sender, EventArgs e)
 		{
-			bool visible = this.command_Main.Visible;
+			bool visible = this.command_Main.Visible && cls_OLEDB.myVocabs != null;
 			if (visible)
 			{
 				Globals.My.iIndex_Données = cls_OLEDB.myVocabs.Count - 1;
@@ -1741,7 +1741,7 @@ namespace VocaBoek
 			string left = Globals.My.sFind_Mot.ToUpper();
 			bool flag = false;
 			int num = this_StartIndex;
-			int count = cls_OLEDB.myVocabs.Count;
+			int count = (cls_OLEDB.myVocabs == null) ? 0 : cls_OLEDB.myVocabs.Count;
 			while (num < count)
 			{
 				bool flag2 = this_Langue == "FR";

@@ -66,6 +66,10 @@ public class WordJobsTests
         P.Call("frm_Main_KeyDown", P.Main, new KeyEventArgs(Keys.PageDown));
         P.Call("frm_Main_KeyDown", P.Main, new KeyEventArgs(Keys.Right));
         Assert.Equal("c", P.FR);
+        P.AddWord("0", "0");                   // the buttons follow the new word to the front
+        Assert.Equal("1 / 4", P.Counter);
+        Assert.True(P.Get<ToolStripItem>("command_Main_Record_Next").Enabled);
+        Assert.False(P.Get<ToolStripItem>("command_Main_Record_Previous").Enabled);
     }
 
     [Fact]

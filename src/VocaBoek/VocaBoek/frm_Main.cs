@@ -1266,11 +1266,6 @@ namespace VocaBoek
 		private void Affiche_Données(int index)
 		{
 			this.xpa_Données._Labels[0]._Text = "";
-			bool flag = Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open && cls_OLEDB.myVocabs != null && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count;
-			this.command_Main_Record_First.Enabled = (flag && Globals.My.iIndex_Données > 0);
-			this.command_Main_Record_Previous.Enabled = (flag && Globals.My.iIndex_Données > 0);
-			this.command_Main_Record_Next.Enabled = (flag && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1);
-			this.command_Main_Record_Last.Enabled = (flag && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1);
 			this.mnu_Challenge.Enabled = (Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open);
 			this.mnu_Données.Enabled = (Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open);
 			this.mnu_Recherche.Enabled = (Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open);
@@ -1294,6 +1289,11 @@ namespace VocaBoek
 				}
 				Globals.My.iIndex_Données = Globals.My.myOleDB.Vocab_GetIndex_by_Key(text, cls_OLEDB.myVocabs);
 			}
+			bool flag = Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open && cls_OLEDB.myVocabs != null && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count;
+			this.command_Main_Record_First.Enabled = (flag && Globals.My.iIndex_Données > 0);
+			this.command_Main_Record_Previous.Enabled = (flag && Globals.My.iIndex_Données > 0);
+			this.command_Main_Record_Next.Enabled = (flag && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1);
+			this.command_Main_Record_Last.Enabled = (flag && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1);
 			this.txt_FR.Text = "";
 			this.txt_NL.Text = "";
 			this.lbl_SystemKey.Text = "";

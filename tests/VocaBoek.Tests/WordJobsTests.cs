@@ -220,6 +220,11 @@ public class WordJobsTests
         Assert.True(P.Get<MenuStrip>("menu_Main").Enabled);
         P.Click("mnu_Challenge_Continuer");
         Assert.NotEqual(sFR, P.FR);                   // goes on with the word not seen yet
+        P.Click("command_Challenge_Réponse");
+        Assert.True(P.Get<ToolStripItem>("command_Challenge_Next").Enabled);
+        P.Click("command_Challenge_Next");            // the last word is done too
+        Assert.All(Records(), r => Assert.StartsWith("-", r._ChallengeID));
+        Assert.False(P.Get<ToolStripItem>("command_Challenge_Next").Enabled);
         P.Click("command_Challenge_Stop");
 
         P.Click("mnu_Challenge_MarqueOnly");

@@ -1321,7 +1321,7 @@ namespace VocaBoek
 
 		private void Affiche_Challenge(int index, bool this_ShowAll)
 		{
-			this.command_Challenge_Next.Enabled = (cls_OLEDB.myVocabs_Challenge != null && Globals.My.iIndex_Challenge < cls_OLEDB.myVocabs.Count - 1);
+			this.command_Challenge_Next.Enabled = (cls_OLEDB.myVocabs_Challenge != null && Globals.My.iIndex_Challenge < cls_OLEDB.myVocabs_Challenge.Count);
 			Globals.My.iIndex_Challenge = index;
 			this.txt_FR.Text = "";
 			this.txt_NL.Text = "";

@@ -226,6 +226,11 @@ public class WordJobsTests
         Assert.All(Records(), r => Assert.StartsWith("-", r._ChallengeID));
         Assert.False(P.Get<ToolStripItem>("command_Challenge_Next").Enabled);
         P.Click("command_Challenge_Stop");
+        P.Click("mnu_Challenge_Continuer");           // a finished challenge goes round again
+        P.Click("command_Challenge_Réponse");
+        P.Click("command_Challenge_Next");
+        Assert.All(Records(), r => Assert.False(r._ChallengeID.StartsWith("--")));
+        P.Click("command_Challenge_Stop");
 
         P.Click("mnu_Challenge_MarqueOnly");
         P.Click("mnu_Challenge_Langue_NL");

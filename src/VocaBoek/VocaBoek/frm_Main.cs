@@ -1608,7 +1608,7 @@ namespace VocaBoek
 			cls_OLEDB.myVocab._SystemKey = this.lbl_SystemKey.Text;
 			cls_OLEDB.myVocab._FR = this.txt_FR.Tag.ToString();
 			cls_OLEDB.myVocab._NL = this.txt_NL.Tag.ToString();
-			cls_OLEDB.myVocab._ChallengeID = "-" + this.lbl_ChallengeID.Text;
+			cls_OLEDB.myVocab._ChallengeID = "-" + this.lbl_ChallengeID.Text.TrimStart('-');
 			bool @checked = this.chk_Marque.Checked;
 			if (@checked)
 			{

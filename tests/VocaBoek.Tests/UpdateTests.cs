@@ -65,6 +65,21 @@ public class UpdateTests
                 Assert.Equal(100, Get<ProgressBar>(f, "pbar_Download").Value);
             }));
             Assert.Equal(File.ReadAllBytes(Path.Combine(sDir, "update", "Check Update.exe")), File.ReadAllBytes(sTarget));
+
+            // a download that can't be written: the error, and no link to an installer that isn't there
+            File.Delete(sTarget);
+            Directory.CreateDirectory(sTarget);
+            bool bLink = true;
+            try
+            {
+                Dialogs.Run(() => P.Click("mnu_Version_CheckUpdate"), Read(f => Get<xPanel>(f, "xpa_Check")._BorderColor == Color.Red,
+                    f => bLink = Get<LinkLabel>(f, "lnk_Check").Visible));
+            }
+            finally
+            {
+                Directory.Delete(sTarget);
+            }
+            Assert.False(bLink);
         }
         finally
         {

@@ -138,6 +138,13 @@ namespace VocaBoek
         // ---------------------------------------------------------------------------------------------
         private void Download_Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                xpa_Check._BackColor = cPastelRouge;
+                xpa_Check._BorderColor = System.Drawing.Color.Red;
+                xpa_Check._Labels[0]._Text = e.Error.Message;
+                return;
+            }
             pbar_Download.Value = 100;
             lnk_Check.Visible = true;
         }

@@ -98,8 +98,7 @@ namespace VocaBoek
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
@@ -758,8 +757,7 @@ namespace VocaBoek
 			this.mnu_Données.DropDown.Opening += this.mnu_Données_DropDown_Opening;
 			Globals.My.App = new cls_APP("VocaBoek", null, "", false);
 			Globals.My.App.StartWait(this, 0, true);
-			bool flag = Globals.My.App.IsAlreadyStarted();
-			if (flag)
+			if (Globals.My.App.IsAlreadyStarted())
 			{
 				MessageBox.Show("Le programme est déjà ouvert.", Globals.My.App.Name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				Globals.My.App.DisplayApp();
@@ -785,8 +783,7 @@ namespace VocaBoek
 			this.pic_Focus.Top = 0;
 			this.pic_Focus.Left = 0;
 			this.lbl_Date_Encodage.Text = "";
-			bool option_AutoMarque_New = Globals.My.Option_AutoMarque_New;
-			if (option_AutoMarque_New)
+			if (Globals.My.Option_AutoMarque_New)
 			{
 				this.sIni = "1";
 			}
@@ -797,8 +794,7 @@ namespace VocaBoek
 			this.sIni = Globals.My.Ini.ReadKey("Options", "AutoMarqueNew", this.sIni);
 			this.mnu_Options_AutoMarque.Checked = this.sIni == "1";
 			Globals.My.Option_AutoMarque_New = this.mnu_Options_AutoMarque.Checked;
-			bool option_AutoChallenge_New = Globals.My.Option_AutoChallenge_New;
-			if (option_AutoChallenge_New)
+			if (Globals.My.Option_AutoChallenge_New)
 			{
 				this.sIni = "1";
 			}
@@ -833,8 +829,7 @@ namespace VocaBoek
 
 		private void frm_Main_Paint(object sender, PaintEventArgs e)
 		{
-			bool flag = !Globals.My.bFormPainted;
-			if (flag)
+			if (!Globals.My.bFormPainted)
 			{
 				Globals.My.bFormPainted = true;
 				Globals.My.sOpenDB = Globals.My.Ini.ReadKey("Settings", "Open", "VocaBoek");
@@ -843,11 +838,9 @@ namespace VocaBoek
 				try
 				{
 					openDB_Status = Globals.My.myOleDB.OpenDB(Globals.My.App.Path("db"), Globals.My.sOpenDB + ".accdb", "");
-					bool flag2 = openDB_Status != cls_OLEDB.OpenDB_Status.Open;
-					if (flag2)
+					if (openDB_Status != cls_OLEDB.OpenDB_Status.Open)
 					{
-						bool flag3 = openDB_Status == cls_OLEDB.OpenDB_Status.Error;
-						if (flag3)
+						if (openDB_Status == cls_OLEDB.OpenDB_Status.Error)
 						{
 							MessageBox.Show("Une erreur est survenue lors de l'ouverture des données", Globals.My.App.Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						}
@@ -865,13 +858,11 @@ namespace VocaBoek
 					this.Close();
 				}
 				this.sIni = Globals.My.Ini.ReadKey("Données", "Langue", "FR");
-				bool flag4 = this.sIni != "FR" && this.sIni != "NL" && this.sIni != "SystemKey";
-				if (flag4)
+				if (this.sIni != "FR" && this.sIni != "NL" && this.sIni != "SystemKey")
 				{
 					this.sIni = "FR";
 				}
-				bool flag5 = openDB_Status == cls_OLEDB.OpenDB_Status.Open && !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(this.sIni, out cls_OLEDB.myVocabs);
-				if (flag5)
+				if (openDB_Status == cls_OLEDB.OpenDB_Status.Open && !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(this.sIni, out cls_OLEDB.myVocabs))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -894,8 +885,7 @@ namespace VocaBoek
 				Globals.My.iIndex_Données = Globals.My.myOleDB.Vocab_GetIndex_by_Key(Globals.My.sOpenKey, cls_OLEDB.myVocabs);
 				this.Données_LockText(true);
 				this.Challenge_Stop();
-				bool flag6 = Globals.My.App.ArgsUpper.Contains("/VERSION");
-				if (flag6)
+				if (Globals.My.App.ArgsUpper.Contains("/VERSION"))
 				{
 					this.mnu_Version_About_Click(sender, e);
 				}
@@ -904,8 +894,7 @@ namespace VocaBoek
 
 		private void frm_Main_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			bool flag = !this.menu_Main.Enabled;
-			if (flag)
+			if (!this.menu_Main.Enabled)
 			{
 				e.Cancel = true;
 			}
@@ -927,8 +916,7 @@ namespace VocaBoek
 				toolStripItem.Click += this.mnu_Fichier_Importer_subItem_Click;
 				this.mnu_Fichier_Importer.DropDownItems.Add(toolStripItem);
 			}
-			bool flag2 = this.mnu_Fichier_Importer.DropDownItems.Count == 0;
-			if (flag2)
+			if (this.mnu_Fichier_Importer.DropDownItems.Count == 0)
 			{
 				toolStripItem = new ToolStripMenuItem();
 				toolStripItem.Text = "Aucun fichier trouvé";
@@ -978,21 +966,18 @@ namespace VocaBoek
 			{
 				dialogResult = form.ShowDialog();
 			}
-			bool flag = dialogResult == DialogResult.Cancel;
-			if (flag)
+			if (dialogResult == DialogResult.Cancel)
 			{
 				FileInfo fileInfo = new FileInfo(fileName);
 				Globals.My.sOpenDB = fileInfo.Name.Replace(fileInfo.Extension, "");
 			}
 			cls_OLEDB.OpenDB_Status openDB_Status = Globals.My.myOleDB.OpenDB(Globals.My.App.Path("db"), Globals.My.sOpenDB + ".accdb", "");
-			bool flag2 = openDB_Status == cls_OLEDB.OpenDB_Status.Open;
-			if (flag2)
+			if (openDB_Status == cls_OLEDB.OpenDB_Status.Open)
 			{
 				Globals.My.frmMain.Text = Globals.My.App.Name + " - [" + Globals.My.myOleDB.GetSmallName + "]";
 				Globals.My.Ini.WriteKey("Settings", "Open", Globals.My.sOpenDB);
 				Globals.My.Ini.WriteKey("Settings", "Key", "");
-				bool flag3 = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs);
-				if (flag3)
+				if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1016,21 +1001,18 @@ namespace VocaBoek
 			{
 				dialogResult = form.ShowDialog();
 			}
-			bool flag = dialogResult == DialogResult.Cancel;
-			if (flag)
+			if (dialogResult == DialogResult.Cancel)
 			{
 				FileInfo fileInfo = new FileInfo(fileName);
 				Globals.My.sOpenDB = fileInfo.Name.Replace(fileInfo.Extension, "");
 			}
 			cls_OLEDB.OpenDB_Status openDB_Status = Globals.My.myOleDB.OpenDB(Globals.My.App.Path("db"), Globals.My.sOpenDB + ".accdb", "");
-			bool flag2 = openDB_Status == cls_OLEDB.OpenDB_Status.Open;
-			if (flag2)
+			if (openDB_Status == cls_OLEDB.OpenDB_Status.Open)
 			{
 				Globals.My.frmMain.Text = Globals.My.App.Name + " - [" + Globals.My.myOleDB.GetSmallName + "]";
 				Globals.My.Ini.WriteKey("Settings", "Open", Globals.My.sOpenDB);
 				Globals.My.Ini.WriteKey("Settings", "Key", "");
-				bool flag3 = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs);
-				if (flag3)
+				if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1051,8 +1033,7 @@ namespace VocaBoek
 			this.txt_FR.TabStop = !this_Lock;
 			this.txt_NL.TabStop = !this_Lock;
 			this.menu_Main.Enabled = this_Lock;
-			bool flag = this_Lock;
-			if (flag)
+			if (this_Lock)
 			{
 				this.txt_FR.BackColor = Color.White;
 				this.txt_NL.BackColor = Color.White;
@@ -1077,16 +1058,14 @@ namespace VocaBoek
 			this.xpa_Données._Labels[0]._Text = "Ajout d'une nouvelle donnée";
 			this.lbl_SystemKey.Text = "";
 			this.lbl_ChallengeID.Text = Globals.My.rnd.NextDouble().ToString().Replace(",", "").Substring(1);
-			bool flag = this.lbl_ChallengeID.Text.Length > 10;
-			if (flag)
+			if (this.lbl_ChallengeID.Text.Length > 10)
 			{
 				this.lbl_ChallengeID.Text = this.lbl_ChallengeID.Text.Substring(0, 10);
 			}
 			this.txt_FR.Text = "";
 			this.txt_NL.Text = "";
 			this.chk_Marque.Checked = Globals.My.Option_AutoMarque_New;
-			bool flag2 = Globals.My.sDonnées_Langue == "FR";
-			if (flag2)
+			if (Globals.My.sDonnées_Langue == "FR")
 			{
 				this.txt_FR.Focus();
 			}
@@ -1100,8 +1079,7 @@ namespace VocaBoek
 		{
 			this.Données_LockText(false);
 			this.xpa_Données._Labels[0]._Text = "Modification de la donnée";
-			bool flag = Globals.My.sDonnées_Langue == "FR";
-			if (flag)
+			if (Globals.My.sDonnées_Langue == "FR")
 			{
 				this.txt_FR.Focus();
 			}
@@ -1132,8 +1110,7 @@ namespace VocaBoek
 			this.mnu_Données_Trier_Date_Encodage.Checked = false;
 			Globals.My.Ini.WriteKey("Données", "Langue", Globals.My.sDonnées_Langue);
 			string text = this.lbl_SystemKey.Text;
-			bool flag = cls_OLEDB.myVocabs != null;
-			if (flag)
+			if (cls_OLEDB.myVocabs != null)
 			{
 				cls_OLEDB.myVocabs = (from f in cls_OLEDB.myVocabs
 				orderby f._FR
@@ -1164,8 +1141,7 @@ namespace VocaBoek
 			this.mnu_Données_Trier_Date_Encodage.Checked = false;
 			Globals.My.Ini.WriteKey("Données", "Langue", Globals.My.sDonnées_Langue);
 			string text = this.lbl_SystemKey.Text;
-			bool flag = cls_OLEDB.myVocabs != null;
-			if (flag)
+			if (cls_OLEDB.myVocabs != null)
 			{
 				cls_OLEDB.myVocabs = (from f in cls_OLEDB.myVocabs
 				orderby f._NL
@@ -1184,8 +1160,7 @@ namespace VocaBoek
 			this.mnu_Données_Trier_Langue_FR.Checked = false;
 			Globals.My.Ini.WriteKey("Données", "Langue", Globals.My.sDonnées_Langue);
 			string text = this.lbl_SystemKey.Text;
-			bool flag = cls_OLEDB.myVocabs != null;
-			if (flag)
+			if (cls_OLEDB.myVocabs != null)
 			{
 				cls_OLEDB.myVocabs = (from f in cls_OLEDB.myVocabs
 				orderby f._SystemKey
@@ -1205,8 +1180,7 @@ namespace VocaBoek
 			Globals.My.App.MouseBuzy();
 			cls_OLEDB.myVocab._FR = this.txt_FR.Text.Trim();
 			cls_OLEDB.myVocab._NL = this.txt_NL.Text.Trim();
-			bool @checked = this.chk_Marque.Checked;
-			if (@checked)
+			if (this.chk_Marque.Checked)
 			{
 				cls_OLEDB.myVocab._Checked = "1";
 			}
@@ -1214,24 +1188,20 @@ namespace VocaBoek
 			{
 				cls_OLEDB.myVocab._Checked = "0";
 			}
-			bool flag = string.IsNullOrWhiteSpace(this.lbl_SystemKey.Text);
-			if (flag)
+			if (string.IsNullOrWhiteSpace(this.lbl_SystemKey.Text))
 			{
 				this.lbl_SystemKey.Text = cls_SystemKey.NewKey();
-				bool option_AutoChallenge_New = Globals.My.Option_AutoChallenge_New;
-				if (option_AutoChallenge_New)
+				if (Globals.My.Option_AutoChallenge_New)
 				{
 					this.lbl_ChallengeID.Text = Globals.My.rnd.NextDouble().ToString().Replace(",", "").Substring(1);
-					bool flag2 = this.lbl_ChallengeID.Text.Length > 10;
-					if (flag2)
+					if (this.lbl_ChallengeID.Text.Length > 10)
 					{
 						this.lbl_ChallengeID.Text = this.lbl_ChallengeID.Text.Substring(0, 10);
 					}
 				}
 				cls_OLEDB.myVocab._SystemKey = this.lbl_SystemKey.Text;
 				cls_OLEDB.myVocab._ChallengeID = this.lbl_ChallengeID.Text;
-				bool flag3 = !Globals.My.myOleDB.Vocab_AddRecord(cls_OLEDB.myVocab);
-				if (flag3)
+				if (!Globals.My.myOleDB.Vocab_AddRecord(cls_OLEDB.myVocab))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de l'ajout des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1242,8 +1212,7 @@ namespace VocaBoek
 			{
 				cls_OLEDB.myVocab._SystemKey = this.lbl_SystemKey.Text;
 				cls_OLEDB.myVocab._ChallengeID = this.lbl_ChallengeID.Text;
-				bool flag4 = !Globals.My.myOleDB.Vocab_UpdateRecord(cls_OLEDB.myVocab);
-				if (flag4)
+				if (!Globals.My.myOleDB.Vocab_UpdateRecord(cls_OLEDB.myVocab))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la modification des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1272,16 +1241,14 @@ namespace VocaBoek
 			this.mnu_Options.Enabled = (Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open);
 			this.mnu_Fichier_Exporter.Enabled = (Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open);
 			this.mnu_Fichier_Importer.Enabled = (Globals.My.myOleDB.StatusDB == cls_OLEDB.OpenDB_Status.Open);
-			bool flag2 = index > -1;
-			if (flag2)
+			if (index > -1)
 			{
 				Globals.My.iIndex_Données = index;
 			}
 			else
 			{
 				string text = this.lbl_SystemKey.Text;
-				bool flag3 = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs);
-				if (flag3)
+				if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1303,8 +1270,7 @@ namespace VocaBoek
 			this.txt_NL.Tag = this.txt_NL.Text;
 			this.command_Main_lbl_Info.Text = "0";
 			this.pic_Focus.Select();
-			bool flag4 = cls_OLEDB.myVocabs != null;
-			if (flag4)
+			if (cls_OLEDB.myVocabs != null)
 			{
 				this.txt_FR.Text = cls_OLEDB.myVocabs[Globals.My.iIndex_Données]._FR;
 				this.txt_NL.Text = cls_OLEDB.myVocabs[Globals.My.iIndex_Données]._NL;
@@ -1330,8 +1296,7 @@ namespace VocaBoek
 			this.chk_Marque.Checked = false;
 			this.txt_FR.Tag = this.txt_FR.Text;
 			this.txt_NL.Tag = this.txt_NL.Text;
-			bool flag = cls_OLEDB.myVocabs_Challenge != null;
-			if (flag)
+			if (cls_OLEDB.myVocabs_Challenge != null)
 			{
 				this.lbl_SystemKey.Text = cls_OLEDB.myVocabs_Challenge[Globals.My.iIndex_Challenge]._SystemKey;
 				this.lbl_ChallengeID.Text = cls_OLEDB.myVocabs_Challenge[Globals.My.iIndex_Challenge]._ChallengeID;
@@ -1340,8 +1305,7 @@ namespace VocaBoek
 				this.txt_NL.Text = cls_OLEDB.myVocabs_Challenge[Globals.My.iIndex_Challenge]._NL;
 				this.txt_FR.Tag = this.txt_FR.Text;
 				this.txt_NL.Tag = this.txt_NL.Text;
-				bool flag2 = !this_ShowAll;
-				if (flag2)
+				if (!this_ShowAll)
 				{
 					switch (Globals.My.sChallenge_Langue)
 					{
@@ -1353,8 +1317,7 @@ namespace VocaBoek
 							break;
 						case "??":
 							int num = Convert.ToInt16(this.lbl_ChallengeID.Text.Substring(1, 1));
-							bool flag3 = num % 2 == 0;
-							if (flag3)
+							if (num % 2 == 0)
 							{
 								this.txt_NL.Text = "";
 							}
@@ -1371,8 +1334,7 @@ namespace VocaBoek
 
 		private void command_Main_Record_First_Click(object sender, EventArgs e)
 		{
-			bool visible = this.command_Main.Visible;
-			if (visible)
+			if (this.command_Main.Visible)
 			{
 				Globals.My.iIndex_Données = 0;
 				this.Affiche_Données(Globals.My.iIndex_Données);
@@ -1381,11 +1343,9 @@ namespace VocaBoek
 
 		private void command_Main_Record_Previous_Click(object sender, EventArgs e)
 		{
-			bool visible = this.command_Main.Visible;
-			if (visible)
+			if (this.command_Main.Visible)
 			{
-				bool flag = Globals.My.iIndex_Données > 0;
-				if (flag)
+				if (Globals.My.iIndex_Données > 0)
 				{
 					Globals.My.iIndex_Données--;
 				}
@@ -1395,11 +1355,9 @@ namespace VocaBoek
 
 		private void command_Main_Record_Next_Click(object sender, EventArgs e)
 		{
-			bool visible = this.command_Main.Visible;
-			if (visible)
+			if (this.command_Main.Visible)
 			{
-				bool flag = cls_OLEDB.myVocabs != null && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1;
-				if (flag)
+				if (cls_OLEDB.myVocabs != null && Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1)
 				{
 					Globals.My.iIndex_Données++;
 				}
@@ -1409,8 +1367,7 @@ namespace VocaBoek
 
 		private void command_Main_Record_Last_Click(object sender, EventArgs e)
 		{
-			bool visible = this.command_Main.Visible && cls_OLEDB.myVocabs != null;
-			if (visible)
+			if (this.command_Main.Visible && cls_OLEDB.myVocabs != null)
 			{
 				Globals.My.iIndex_Données = cls_OLEDB.myVocabs.Count - 1;
 				this.Affiche_Données(Globals.My.iIndex_Données);
@@ -1428,34 +1385,29 @@ namespace VocaBoek
 		private void mnu_Données_Supprimer_Click(object sender, EventArgs e)
 		{
 			DialogResult dialogResult = MessageBox.Show("Voulez-vous supprimer cette donnée ?", Globals.My.App.Name, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
-			bool flag = dialogResult == DialogResult.No;
-			if (!flag)
+			if (dialogResult != DialogResult.No)
 			{
 				cls_OLEDB.myVocab._SystemKey = this.lbl_SystemKey.Text;
 				string keyValue = "";
-				bool flag2 = Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1;
-				if (flag2)
+				if (Globals.My.iIndex_Données < cls_OLEDB.myVocabs.Count - 1)
 				{
 					keyValue = cls_OLEDB.myVocabs[Globals.My.iIndex_Données + 1]._SystemKey;
 				}
 				else
 				{
-					bool flag3 = Globals.My.iIndex_Données > 0;
-					if (flag3)
+					if (Globals.My.iIndex_Données > 0)
 					{
 						keyValue = cls_OLEDB.myVocabs[Globals.My.iIndex_Données - 1]._SystemKey;
 					}
 				}
-				bool flag4 = !Globals.My.myOleDB.Vocab_DeleteRecord(cls_OLEDB.myVocab);
-				if (flag4)
+				if (!Globals.My.myOleDB.Vocab_DeleteRecord(cls_OLEDB.myVocab))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la suppression de la donnée.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 				else
 				{
-					bool flag5 = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs);
-					if (flag5)
+					if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs))
 					{
 						Globals.My.App.MouseNormal();
 						MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1471,8 +1423,7 @@ namespace VocaBoek
 
 		private void mnu_Challenge_Nouveau_Click(object sender, EventArgs e)
 		{
-			bool flag = MessageBox.Show("Voulez-vous commencer un nouveau challenge ?", Globals.My.App.Name, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No;
-			if (!flag)
+			if (MessageBox.Show("Voulez-vous commencer un nouveau challenge ?", Globals.My.App.Name, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.No)
 			{
 				Globals.My.sChallenge_Type = "NEW";
 				using (Form form = new frm_Marques())
@@ -1485,8 +1436,7 @@ namespace VocaBoek
 
 		private void mnu_Challenge_Nouveau_Date_Click(object sender, EventArgs e)
 		{
-			bool flag = MessageBox.Show("Voulez-vous commencer un nouveau challenge ?", Globals.My.App.Name, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No;
-			if (!flag)
+			if (MessageBox.Show("Voulez-vous commencer un nouveau challenge ?", Globals.My.App.Name, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.No)
 			{
 				Globals.My.sChallenge_Type = "NEW-DATE";
 				DialogResult dialogResult;
@@ -1494,8 +1444,7 @@ namespace VocaBoek
 				{
 					dialogResult = form.ShowDialog();
 				}
-				bool flag2 = dialogResult == DialogResult.Cancel;
-				if (!flag2)
+				if (dialogResult != DialogResult.Cancel)
 				{
 					using (Form form2 = new frm_Marques())
 					{
@@ -1520,8 +1469,7 @@ namespace VocaBoek
 			this.command_Challenge_Next.Visible = false;
 			this.command_Challenge_Réponse.Visible = true;
 			this.xpa_Données._Labels[0]._Text = "";
-			bool bFormPainted = Globals.My.bFormPainted;
-			if (bFormPainted)
+			if (Globals.My.bFormPainted)
 			{
 				this.Affiche_Données(Globals.My.iIndex_Données);
 			}
@@ -1529,11 +1477,9 @@ namespace VocaBoek
 
 		private void Challenge_Start()
 		{
-			bool bChallenge_MarqueOnly = Globals.My.bChallenge_MarqueOnly;
-			if (bChallenge_MarqueOnly)
+			if (Globals.My.bChallenge_MarqueOnly)
 			{
-				bool flag = !Globals.My.myOleDB.Vocab_GetRecords_by_Marque(out cls_OLEDB.myVocabs_Challenge);
-				if (flag)
+				if (!Globals.My.myOleDB.Vocab_GetRecords_by_Marque(out cls_OLEDB.myVocabs_Challenge))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1542,23 +1488,20 @@ namespace VocaBoek
 			}
 			else
 			{
-				bool flag2 = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue("", out cls_OLEDB.myVocabs_Challenge);
-				if (flag2)
+				if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue("", out cls_OLEDB.myVocabs_Challenge))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return;
 				}
-				bool flag3 = Globals.My.sChallenge_Type == "NEW-DATE";
-				if (flag3)
+				if (Globals.My.sChallenge_Type == "NEW-DATE")
 				{
 					cls_OLEDB.myVocabs_Challenge = (from f in cls_OLEDB.myVocabs_Challenge
 					where f._ChallengeID != "-1"
 					select f).ToList<cls_OLEDB.Struct_Vocab>();
 				}
 			}
-			bool flag4 = cls_OLEDB.myVocabs_Challenge == null;
-			if (flag4)
+			if (cls_OLEDB.myVocabs_Challenge == null)
 			{
 				MessageBox.Show("Il n'y a aucune donnée pour le challenge.", "Oups !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
@@ -1578,8 +1521,7 @@ namespace VocaBoek
 				int count = cls_OLEDB.myVocabs_Challenge.Count;
 				while (num < count)
 				{
-					bool flag5 = !cls_OLEDB.myVocabs_Challenge[num]._ChallengeID.StartsWith("-");
-					if (flag5)
+					if (!cls_OLEDB.myVocabs_Challenge[num]._ChallengeID.StartsWith("-"))
 					{
 						Globals.My.iIndex_Challenge = num;
 						break;
@@ -1609,8 +1551,7 @@ namespace VocaBoek
 			cls_OLEDB.myVocab._FR = this.txt_FR.Tag.ToString();
 			cls_OLEDB.myVocab._NL = this.txt_NL.Tag.ToString();
 			cls_OLEDB.myVocab._ChallengeID = "-" + this.lbl_ChallengeID.Text.TrimStart('-');
-			bool @checked = this.chk_Marque.Checked;
-			if (@checked)
+			if (this.chk_Marque.Checked)
 			{
 				cls_OLEDB.myVocab._Checked = "1";
 			}
@@ -1619,8 +1560,7 @@ namespace VocaBoek
 				cls_OLEDB.myVocab._Checked = "0";
 			}
 			this.pic_Focus.Select();
-			bool flag = !Globals.My.myOleDB.Vocab_UpdateRecord(cls_OLEDB.myVocab);
-			if (flag)
+			if (!Globals.My.myOleDB.Vocab_UpdateRecord(cls_OLEDB.myVocab))
 			{
 				Globals.My.App.MouseNormal();
 				MessageBox.Show("Une erreur est survenue lors de la modification des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1628,8 +1568,7 @@ namespace VocaBoek
 			else
 			{
 				cls_OLEDB.myVocabs_Challenge[Globals.My.iIndex_Challenge] = cls_OLEDB.myVocab;
-				bool flag2 = Globals.My.iIndex_Challenge < cls_OLEDB.myVocabs_Challenge.Count - 1;
-				if (flag2)
+				if (Globals.My.iIndex_Challenge < cls_OLEDB.myVocabs_Challenge.Count - 1)
 				{
 					Globals.My.iIndex_Challenge++;
 					this.Affiche_Challenge(Globals.My.iIndex_Challenge, false);
@@ -1677,8 +1616,7 @@ namespace VocaBoek
 			cls_OLEDB.myVocab._NL = this.txt_NL.Tag.ToString();
 			cls_OLEDB.myVocab._ChallengeID = this.lbl_ChallengeID.Text;
 			cls_OLEDB.myVocab._Checked = "1";
-			bool flag = !Globals.My.myOleDB.Vocab_UpdateRecord(cls_OLEDB.myVocab);
-			if (flag)
+			if (!Globals.My.myOleDB.Vocab_UpdateRecord(cls_OLEDB.myVocab))
 			{
 				Globals.My.App.MouseNormal();
 				MessageBox.Show("Une erreur est survenue lors de la modification des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1715,12 +1653,10 @@ namespace VocaBoek
 			Globals.My.sFind_Langue = this_Langue;
 			string this_Message = this_Langue + " :";
 			DialogResult dialogResult = cls_InputBox.InputBox(Globals.My.frmMain.Font, "Recherche", this_Message, ref Globals.My.sFind_Mot, false, null, "OK", "Cancel");
-			bool flag = dialogResult == DialogResult.Cancel;
-			if (!flag)
+			if (dialogResult != DialogResult.Cancel)
 			{
 				this.command_Main_FindNext.Visible = false;
-				bool flag2 = string.IsNullOrWhiteSpace(Globals.My.sFind_Mot);
-				if (!flag2)
+				if (!string.IsNullOrWhiteSpace(Globals.My.sFind_Mot))
 				{
 					this.command_Main_FindNext.Text = string.Concat(new string[]
 					{
@@ -1744,8 +1680,7 @@ namespace VocaBoek
 			int count = (cls_OLEDB.myVocabs == null) ? 0 : cls_OLEDB.myVocabs.Count;
 			while (num < count)
 			{
-				bool flag2 = this_Langue == "FR";
-				if (flag2)
+				if (this_Langue == "FR")
 				{
 					text = cls_OLEDB.myVocabs[num]._FR;
 				}
@@ -1753,8 +1688,7 @@ namespace VocaBoek
 				{
 					text = cls_OLEDB.myVocabs[num]._NL;
 				}
-				bool flag3 = text.ToUpper().Contains(left);
-				if (flag3)
+				if (text.ToUpper().Contains(left))
 				{
 					Globals.My.iIndex_Données = num;
 					this.Affiche_Données(Globals.My.iIndex_Données);
@@ -1763,12 +1697,10 @@ namespace VocaBoek
 				}
 				num++;
 			}
-			bool flag4 = !flag;
-			if (flag4)
+			if (!flag)
 			{
 				DialogResult dialogResult = MessageBox.Show("Cette recherche n'a rien donné.\n\nVoulez-vous recommencer depuis le début ?", Globals.My.App.Name, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
-				bool flag5 = dialogResult == DialogResult.Cancel;
-				if (!flag5)
+				if (dialogResult != DialogResult.Cancel)
 				{
 					this.Recherche_Mot_i(0, this_Langue);
 				}
@@ -1807,8 +1739,7 @@ namespace VocaBoek
 			{
 				dialogResult = form.ShowDialog();
 			}
-			bool flag = dialogResult == DialogResult.OK;
-			if (flag)
+			if (dialogResult == DialogResult.OK)
 			{
 				Run_Excel.Export_Xls();
 			}
@@ -1825,12 +1756,10 @@ namespace VocaBoek
 			ToolStripItem toolStripItem = (ToolStripItem)sender;
 			fileName = toolStripItem.Text;
 			DialogResult dialogResult = MessageBox.Show("Voulez-vous importer ce fichier ?\n\n> " + fileName + " <", "Attention !", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
-			bool flag = dialogResult == DialogResult.No;
-			if (!flag)
+			if (dialogResult != DialogResult.No)
 			{
 				Run_Excel.Import_Xls(fileName);
-				bool flag2 = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs);
-				if (flag2)
+				if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1845,8 +1774,7 @@ namespace VocaBoek
 
 		private void mnu_Recherche_Suivant_Click(object sender, EventArgs e)
 		{
-			bool visible = this.command_Main_FindNext.Visible;
-			if (visible)
+			if (this.command_Main_FindNext.Visible)
 			{
 				this.command_Main_FindNext_Click(sender, e);
 			}
@@ -1854,8 +1782,7 @@ namespace VocaBoek
 
 		private void NewSystemKey_Click(object sender, EventArgs e)
 		{
-			bool flag = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue("", out cls_OLEDB.myVocabs_Challenge);
-			if (flag)
+			if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue("", out cls_OLEDB.myVocabs_Challenge))
 			{
 				Globals.My.App.MouseNormal();
 				MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1867,15 +1794,13 @@ namespace VocaBoek
 				while (num < count)
 				{
 					cls_OLEDB.Struct_Vocab struct_Vocab = cls_OLEDB.myVocabs_Challenge[num];
-					bool flag2 = !Globals.My.myOleDB.Vocab_DeleteRecord(struct_Vocab);
-					if (flag2)
+					if (!Globals.My.myOleDB.Vocab_DeleteRecord(struct_Vocab))
 					{
 						Globals.My.App.MouseNormal();
 						MessageBox.Show("Une erreur est survenue lors de la suppression des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
 					struct_Vocab._SystemKey = cls_SystemKey.NewKey();
-					bool flag3 = !Globals.My.myOleDB.Vocab_AddRecord(struct_Vocab);
-					if (flag3)
+					if (!Globals.My.myOleDB.Vocab_AddRecord(struct_Vocab))
 					{
 						Globals.My.App.MouseNormal();
 						MessageBox.Show("Une erreur est survenue lors de la modification des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1889,16 +1814,14 @@ namespace VocaBoek
 		private void mnu_Marques_Effacer_tout_Click(object sender, EventArgs e)
 		{
 			Globals.My.App.MouseBuzy();
-			bool flag = !Globals.My.myOleDB.Vocab_GetRecords_by_Marque(out cls_OLEDB.myVocabs_Marque);
-			if (flag)
+			if (!Globals.My.myOleDB.Vocab_GetRecords_by_Marque(out cls_OLEDB.myVocabs_Marque))
 			{
 				Globals.My.App.MouseNormal();
 				MessageBox.Show("Une erreur est survenue lors de la lecture des données marquées.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 			else
 			{
-				bool flag2 = cls_OLEDB.myVocabs_Marque != null;
-				if (flag2)
+				if (cls_OLEDB.myVocabs_Marque != null)
 				{
 					int num = 0;
 					int count = cls_OLEDB.myVocabs_Marque.Count;
@@ -1906,8 +1829,7 @@ namespace VocaBoek
 					{
 						cls_OLEDB.Struct_Vocab struct_Vocab = cls_OLEDB.myVocabs_Marque[num];
 						struct_Vocab._Checked = "0";
-						bool flag3 = !Globals.My.myOleDB.Vocab_UpdateRecord(struct_Vocab);
-						if (flag3)
+						if (!Globals.My.myOleDB.Vocab_UpdateRecord(struct_Vocab))
 						{
 							Globals.My.App.MouseNormal();
 							MessageBox.Show("Une erreur est survenue lors de la modification des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1916,8 +1838,7 @@ namespace VocaBoek
 						num++;
 					}
 				}
-				bool flag4 = !Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs);
-				if (flag4)
+				if (!Globals.My.myOleDB.Vocab_GetRecords_by_Langue(Globals.My.sDonnées_Langue, out cls_OLEDB.myVocabs))
 				{
 					Globals.My.App.MouseNormal();
 					MessageBox.Show("Une erreur est survenue lors de la lecture des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1941,8 +1862,7 @@ namespace VocaBoek
 
 		private void notifyNewLineNL_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			bool value = Globals.My.notifyNewLineNL.Value;
-			if (value)
+			if (Globals.My.notifyNewLineNL.Value)
 			{
 				this.txt_NL.ScrollBars = ScrollBars.Vertical;
 			}
@@ -1954,8 +1874,7 @@ namespace VocaBoek
 
 		private void notifyNewLineFR_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			bool value = Globals.My.notifyNewLineFR.Value;
-			if (value)
+			if (Globals.My.notifyNewLineFR.Value)
 			{
 				this.txt_FR.ScrollBars = ScrollBars.Vertical;
 			}
@@ -1968,8 +1887,7 @@ namespace VocaBoek
 		private void notifySystemKey_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			this.lbl_Date_Encodage.Text = "";
-			bool flag = !string.IsNullOrWhiteSpace(Globals.My.notifySystemKey.Value);
-			if (flag)
+			if (!string.IsNullOrWhiteSpace(Globals.My.notifySystemKey.Value))
 			{
 				string value = Globals.My.notifySystemKey.Value;
 				try

@@ -11,7 +11,6 @@ using VocaBoek;
 using System.Windows.Forms;
 
 using Telmetec.Notify;
-using VocaBoek.Properties;
 
 
 namespace Globals

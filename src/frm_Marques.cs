@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Data;
 using System.IO.Compression;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using Telmetec.xControls;
@@ -99,7 +98,7 @@ namespace VocaBoek
             pbar_Challenge.Minimum = 0;
             xpa_Challenge.NewLabel(true);
             xpa_Challenge._Labels[0]._BackColor = Color.Empty;
-            xpa_Challenge._Labels[0]._Font = new Font("Microsoft Sans Serif", 10.2f, FontStyle.Regular, GraphicsUnit.Point, System.Convert.ToByte(0));
+            xpa_Challenge._Labels[0]._Font = new Font("Microsoft Sans Serif", 10.2f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
             xpa_Challenge._Labels[0]._ForeColor = Color.Black;
             xpa_Challenge._Labels[0]._Margin = 20;
             xpa_Challenge._Labels[0]._Tag = null;
@@ -143,36 +142,33 @@ namespace VocaBoek
             pbar_Challenge.Value = pbar_Challenge.Minimum;
             this.Refresh();
             Globals.My.App.MouseBuzy();
+            bool bFiltre;
+            for (int i = 0; i < cls_OLEDB.myVocabs_Challenge.Count; i++)
             {
-                ref var withBlock = ref cls_OLEDB.myVocabs_Challenge;
-                bool bFiltre;
-                for (int i = 0, loopTo = withBlock.Count - 1; i <= loopTo; i++)
+                var V = cls_OLEDB.myVocabs_Challenge[i];
+                bFiltre = true;
+                if (Globals.My.sChallenge_Type == "NEW-DATE")
+                    bFiltre = Globals.My.lFiltre_Dates.Contains(V._SystemKey.Substring(0, 8));
+                if (bFiltre)
                 {
-                    var V = withBlock[i];
-                    bFiltre = true;
-                    if (Globals.My.sChallenge_Type == "NEW-DATE")
-                        bFiltre = Globals.My.lFiltre_Dates.Contains(V._SystemKey.Substring(0, 8));
-                    if (bFiltre)
-                    {
-                        V._ChallengeID = Globals.My.rnd.NextDouble().ToString().Replace(",", "").Substring(1);
-                        if (V._ChallengeID.Length > 10)
-                            V._ChallengeID = V._ChallengeID.Substring(0, 10);
-                    }
-                    else
-                    {
-                        V._ChallengeID = "-1";
-                    }
-
-                    if (!Globals.My.myOleDB.Vocab_UpdateRecord(V))
-                    {
-                        Globals.My.App.MouseNormal();
-                        MessageBox.Show("Une erreur est survenue lors de la modification des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    }
-
-                    cls_OLEDB.myVocabs_Challenge[i] = V;
-                    pbar_Challenge.Value += 1;
-                    pbar_Challenge.Refresh();
+                    V._ChallengeID = Globals.My.rnd.NextDouble().ToString().Replace(",", "").Substring(1);
+                    if (V._ChallengeID.Length > 10)
+                        V._ChallengeID = V._ChallengeID.Substring(0, 10);
                 }
+                else
+                {
+                    V._ChallengeID = "-1";
+                }
+
+                if (!Globals.My.myOleDB.Vocab_UpdateRecord(V))
+                {
+                    Globals.My.App.MouseNormal();
+                    MessageBox.Show("Une erreur est survenue lors de la modification des données.", "Zut, ça ne marche pas !", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+
+                cls_OLEDB.myVocabs_Challenge[i] = V;
+                pbar_Challenge.Value += 1;
+                pbar_Challenge.Refresh();
             }
 
             pbar_Challenge.Value = pbar_Challenge.Maximum;

@@ -328,11 +328,11 @@ namespace Telmetec.OLEDB
                 _oDataAdapter.Fill(_oDS, "T_Vocab");
 
                 _oNewRow = _oDS.Tables["T_Vocab"].NewRow();
-                _oNewRow["SystemKey"]  = (object)this_Vocab._SystemKey;
-                _oNewRow["FR"]          = (object)this_Vocab._FR.Replace("'", "´");
-                _oNewRow["NL"]   = (object)this_Vocab._NL.Replace("'", "´");
-                _oNewRow["ChallengeID"]     = (object)this_Vocab._ChallengeID.Replace("'", "´");
-                _oNewRow["Checked"]     = (object)this_Vocab._Checked.Replace("'", "´");
+                _oNewRow["SystemKey"]  = this_Vocab._SystemKey;
+                _oNewRow["FR"]          = this_Vocab._FR.Replace("'", "´");
+                _oNewRow["NL"]   = this_Vocab._NL.Replace("'", "´");
+                _oNewRow["ChallengeID"]     = this_Vocab._ChallengeID.Replace("'", "´");
+                _oNewRow["Checked"]     = this_Vocab._Checked.Replace("'", "´");
                     
                 _oDS.Tables["T_Vocab"].Rows.Add(_oNewRow);
                 _oDataAdapter.Update(_oDS, "T_Vocab");
@@ -366,10 +366,10 @@ namespace Telmetec.OLEDB
 
                 _oDS.Tables["T_Vocab"].Rows[0].BeginEdit();
                 
-                _oDS.Tables["T_Vocab"].Rows[0]["FR"]    = (object)this_Vocab._FR.Replace("'", "´");
-                _oDS.Tables["T_Vocab"].Rows[0]["NL"]    = (object)this_Vocab._NL.Replace("'", "´");
-                _oDS.Tables["T_Vocab"].Rows[0]["ChallengeID"]     = (object)this_Vocab._ChallengeID.Replace("'", "´");
-                _oDS.Tables["T_Vocab"].Rows[0]["Checked"]     = (object)this_Vocab._Checked.Replace("'", "´");
+                _oDS.Tables["T_Vocab"].Rows[0]["FR"]    = this_Vocab._FR.Replace("'", "´");
+                _oDS.Tables["T_Vocab"].Rows[0]["NL"]    = this_Vocab._NL.Replace("'", "´");
+                _oDS.Tables["T_Vocab"].Rows[0]["ChallengeID"]     = this_Vocab._ChallengeID.Replace("'", "´");
+                _oDS.Tables["T_Vocab"].Rows[0]["Checked"]     = this_Vocab._Checked.Replace("'", "´");
 
                     _oDS.Tables["T_Vocab"].Rows[0].EndEdit();
                     _oDataAdapter.Update(_oDS, "T_Vocab");

@@ -119,7 +119,7 @@ public static class Dialogs
         var myTimer = new System.Windows.Forms.Timer { Interval = 50 };
         myTimer.Tick += (s, e) =>
         {
-            // the topmost dialog; one without buttons (frm_Marques) closes by itself
+            // the topmost dialog; one without buttons (frm_Challenge) closes by itself
             Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
             if (f == null || f == myLast || !AllControls(f).OfType<Button>().Any())
                 return;

@@ -1426,7 +1426,7 @@ namespace VocaBoek
 			if (MessageBox.Show("Voulez-vous commencer un nouveau challenge ?", Globals.My.App.Name, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.No)
 			{
 				Globals.My.sChallenge_Type = "NEW";
-				using (Form form = new frm_Marques())
+				using (Form form = new frm_Challenge())
 				{
 					form.ShowDialog();
 				}
@@ -1446,7 +1446,7 @@ namespace VocaBoek
 				}
 				if (dialogResult != DialogResult.Cancel)
 				{
-					using (Form form2 = new frm_Marques())
+					using (Form form2 = new frm_Challenge())
 					{
 						form2.ShowDialog();
 					}

@@ -10,7 +10,7 @@ using Telmetec.OLEDB;
 
 namespace VocaBoek
 {
-    public class frm_Marques : Form
+    public class frm_Challenge : Form
 
 
     {
@@ -19,7 +19,7 @@ namespace VocaBoek
         private ProgressBar pbar_Challenge;
         bool bFormPainted;
         
-        public frm_Marques()
+        public frm_Challenge()
         {
             InitializeComponent();
         }
@@ -34,7 +34,7 @@ namespace VocaBoek
         private void InitializeComponent()
         {
             xPanel.xPanelLabels label = new xPanel.xPanelLabels();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frm_Marques));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frm_Challenge));
             this.xpa_Challenge = new xPanel();
             this.pbar_Challenge = new ProgressBar();
             this.xpa_Challenge.SuspendLayout();

@@ -51,6 +51,7 @@ public class ControlsTests : IDisposable
         var myInserted = new xPanel.xPanelLabels();
         myPanel._Labels.Insert(0, myInserted);
         Assert.Same(myPanel, myInserted._my_Parent);
+        Assert.Same(myPanel._Labels[1], myPanel._GetLabelClicked(myPanel, ptIn));   // past a label with no area
         var mySet = new xPanel.xPanelLabels();
         myPanel._Labels[1] = mySet;
         Assert.Same(myPanel, mySet._my_Parent);

@@ -1603,7 +1603,7 @@ namespace Telmetec.xControls
                     {
                         if (_xq._Labels[i]._AreaIndex > _Indexnum)
                         {
-                            if (_xq._Labels[i]._AreaPath.IsVisible(_xp))
+                            if (_xq._Labels[i]._AreaPath != null && _xq._Labels[i]._AreaPath.IsVisible(_xp))
                             {
                                 _Indexnum = _xq._Labels[i]._AreaIndex;
                                 _y = _xq._Labels[i];

@@ -1553,6 +1553,7 @@ namespace Telmetec.xControls
             }
             protected override void OnInsert(int index, Object value)
             {
+                ((Labels)value)._Parent = this._my_TopParent;
             }
             protected override void OnInsertComplete(int index, Object value)
             {
@@ -1574,6 +1575,7 @@ namespace Telmetec.xControls
             }
             protected override void OnSet(int index, Object oldValue, Object newValue)
             {
+                ((Labels)newValue)._Parent = this._my_TopParent;
             }
             protected override void OnSetComplete(int index, Object oldValue, Object newValue)
             {

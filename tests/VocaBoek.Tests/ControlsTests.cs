@@ -55,6 +55,14 @@ public class ControlsTests : IDisposable
         var mySet = new xPanel.xPanelLabels();
         myPanel._Labels[1] = mySet;
         Assert.Same(myPanel, mySet._my_Parent);
+
+        var myLabels = Put(new xPanelLabels(), 220, 10, 150, 120);
+        var myLabel = new xPanelLabels.Labels();
+        myLabels._Labels.Insert(0, myLabel);
+        Assert.Same(myLabels, myLabel._Parent);
+        myLabel = new xPanelLabels.Labels();
+        myLabels._Labels[0] = myLabel;
+        Assert.Same(myLabels, myLabel._Parent);
     }
 
     [Fact]

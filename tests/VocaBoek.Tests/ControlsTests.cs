@@ -137,6 +137,19 @@ public class ControlsTests : IDisposable
     }
 
     [Fact]
+    public void Shape_panel_draws_its_image_and_no_frame_that_no_property_asks_for()
+    {
+        var myImage = new Bitmap(10, 10);
+        using (Graphics g = Graphics.FromImage(myImage))
+            g.Clear(Color.Green);
+        var myShape = Put(new Telmetec.CustomControls.ctl_ShapePanel { _Image = myImage, _ImagePadding = 5 }, 10, 10, 100, 60);
+        var myDrawn = new Bitmap(100, 60);
+        myShape.DrawToBitmap(myDrawn, new Rectangle(0, 0, 100, 60));
+        Assert.True(Holds(myDrawn, Color.Green));
+        Assert.False(Holds(myDrawn, Color.Red));
+    }
+
+    [Fact]
     public void Switch_symbols_take_the_on_and_off_colours_set_after_construction()
     {
         var mySwitch = Put(new xSwitchBox { _ArrowDirection = xSwitchBox.ENUM_ArrowDirection.PlusMoins, _ArrowSize = 15 }, 10, 10, 40, 35);

@@ -641,7 +641,6 @@ namespace Telmetec.CustomControls
 					break;
 				}
 				e.Graphics.DrawImage(this._my_Image, imageLeft, imageTop, imageWidth, imageHeight);
-				e.Graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Red, 1f), rectangle);
 			}
 		}
 		private void Paint_Text(System.Windows.Forms.PaintEventArgs e, System.Drawing.Rectangle r)
